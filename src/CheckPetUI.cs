@@ -153,7 +153,7 @@ public class CheckPetUI : MonoBehaviour {
 		
 		// Paired with removeListener in OnClose. Closing by any other path leaves the listener
 		// attached, and each re-enable adds another.
-		GameEventDispatcher.addListener(PetUIAnimChangeEvent.Name, OnPetUIAnimChange);
+		GameEventDispatcher.addListener(PetUIAnimChangeEvent.TAG, OnPetUIAnimChange);
 	}
 
 	/**
@@ -313,7 +313,7 @@ public class CheckPetUI : MonoBehaviour {
 			GameEventDispatcher.dispatcherEvent(this, new PetAgeChangeEvent(PetManager.SharedPetManager().GetSelectedPetId()));
 		}
 		
-		GameEventDispatcher.removeListener(PetUIAnimChangeEvent.Name, OnPetUIAnimChange);
+		GameEventDispatcher.removeListener(PetUIAnimChangeEvent.TAG, OnPetUIAnimChange);
 
 		if (GameObject.Find ("PetChoosePanel(Clone)") != null) {
 			GameObject.Find("PetChoosePanel(Clone)").SendMessage("RefreshPet", SendMessageOptions.DontRequireReceiver);
@@ -522,6 +522,6 @@ public class CheckPetUI : MonoBehaviour {
 
 	public void OnEvolve()
 	{
-		UIManager.instance.ShowPanel (EvolveUI.name,MaskWndDepth.Depth1000);
+		UIManager.instance.ShowPanel (EvolveUI.Name,MaskWndDepth.Depth1000);
 	}
 }

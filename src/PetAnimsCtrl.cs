@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Common.ResManageNs;
 
 /// <summary>
 /// Drives a pet's Animator through two integer parameters, the state and a variant index, and
@@ -36,9 +35,9 @@ public class PetAnimsCtrl : MonoBehaviour {
 
     public void PlayTap()
     {
-        // Random.Range with int bounds excludes the upper bound, so this picks Tap1 or the value
+        // Random.Range with int bounds excludes the upper bound, so this picks BeTap1 or the value
         // right after it.
-        animState = (PetAnimState)(UnityEngine.Random.Range(0, 2) + (int)PetAnimState.Tap1);
+        animState = (PetAnimState)(UnityEngine.Random.Range(0, 2) + (int)PetAnimState.BeTap1);
         petAnimatorState = AnimatorState.Tap;
         randomAnim = UnityEngine.Random.Range(0, 2);
         ChangeAnimaState();
@@ -70,8 +69,8 @@ public class PetAnimsCtrl : MonoBehaviour {
         {
             return;
         }
-        // Picks Eat1 or the next enum value, the same way PlayTap picks between two tap states.
-        animState = (PetAnimState)(Random.Range(0, 2) + (int)PetAnimState.Eat1);
+        // Picks Feed1 or the next enum value, the same way PlayTap picks between two tap states.
+        animState = (PetAnimState)(Random.Range(0, 2) + (int)PetAnimState.Feed1);
         //旧的是两种吃东西的动画。本质上并没有区别，这里目前虚构为随机播放的效果
         petAnimatorState = AnimatorState.Feed;
         randomAnim = UnityEngine.Random.Range(0, 2);

@@ -51,12 +51,11 @@ public class PetModelManager : MonoBehaviour
 
     public void Initialize()
     {
-        // Sets up the arrays and may start the download coroutine before m_ServerURL is rebuilt
-        // below.
-        InitPetPrefabs();
         m_ServerURL = PetManager.SharedPetManager().m_PetConfigs.ServerURL;
         // The resulting URL has the form ServerURL + VERSION + "/", for example ".../V1/".
         m_ServerURL = m_ServerURL + VERSION + "/";
+        // Sets up the arrays and may start the download coroutine, so the URL is set first.
+        InitPetPrefabs();
     }
 
     /// <summary>

@@ -165,6 +165,7 @@ public class PetRewardManager : MonoBehaviour
         // The age update runs before the model check, so it happens whether or not the asset is
         // loaded yet.
         PetManager.SharedPetManager().UpdatePetAge(attr);
+        m_MostRecentRewardItem = PetManager.SharedPetManager().GetPetItem(petId);
         if (modelMgr.m_PetModels[petId] == null)
         {
             StartCoroutine("LoadPet", petId);
