@@ -13,7 +13,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public Method method;
-    public float duration = 1f;
 
     public void ResetToBeginning() { Sample(false); }
 
@@ -21,11 +20,9 @@ public abstract class UITweener : MonoBehaviour
 
     protected abstract void Sample(bool atEnd);
 
-    protected static T Begin<T>(GameObject go, float duration) where T : UITweener
+    protected static T Begin<T>(GameObject go) where T : UITweener
     {
-        T tween = go.GetComponent<T>() ?? go.AddComponent<T>();
-        tween.duration = duration;
-        return tween;
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 }
 
@@ -46,7 +43,7 @@ public class TweenPosition : UITweener
 
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
-        TweenPosition tween = Begin<TweenPosition>(go, duration);
+        TweenPosition tween = Begin<TweenPosition>(go);
         tween.from = go.transform.localPosition;
         tween.to = pos;
         tween.PlayForward();
@@ -69,7 +66,7 @@ public class TweenAlpha : UITweener
 
     public static TweenAlpha Begin(GameObject go, float duration, float alpha)
     {
-        TweenAlpha tween = Begin<TweenAlpha>(go, duration);
+        TweenAlpha tween = Begin<TweenAlpha>(go);
         tween.from = go.GetComponent<UIWidget>() != null ? go.GetComponent<UIWidget>().color.a : 1f;
         tween.to = alpha;
         tween.PlayForward();

@@ -59,7 +59,7 @@ namespace UnityEngine
             try
             {
                 string text = url.StartsWith("file://") ? File.ReadAllText(new Uri(url).LocalPath) : http.GetStringAsync(url).Result;
-                www.assetBundle = new AssetBundle { name = url, text = text };
+                www.assetBundle = new AssetBundle { text = text };
             }
             catch (Exception e)
             {

@@ -39,8 +39,6 @@ namespace UnityEngine
         public override bool Equals(object o) { return base.Equals(o); }
 
         public override int GetHashCode() { return base.GetHashCode(); }
-
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
     }
 
     public sealed class GameObject : Object

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Quaternion
@@ -87,16 +86,10 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { parameters[name] = value; }
     }
 
-    /// <summary>Nothing is drawn: playing a clip names it as the one playing.</summary>
+    /// <summary>Nothing is drawn, so a clip has nothing to play.</summary>
     public class Animation : Behaviour
     {
-        private string playing;
-
-        public bool Play(string animation)
-        {
-            playing = animation;
-            return true;
-        }
+        public void Play(string animation) { }
     }
 
     public class MeshRenderer : Component
