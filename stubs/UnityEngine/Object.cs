@@ -199,14 +199,20 @@ namespace UnityEngine
             set
             {
                 bool was = gameObject.activeInHierarchy;
-                if (m_Parent != null) m_Parent.children.Remove(this); else Scene.roots.Remove(gameObject);
+                Detach();
                 m_Parent = value;
                 if (value != null) value.children.Add(this); else Scene.roots.Add(gameObject);
                 Scene.Changed(gameObject, was);
             }
         }
 
-        internal void Attach(Transform p) { m_Parent = p; p.children.Add(this); }
+        /// <summary>Places a new object of an asset or copy under p, with no callbacks.</summary>
+        internal void Attach(Transform p)
+        {
+            gameObject.isAsset = false;
+            m_Parent = p;
+            p.children.Add(this);
+        }
 
         internal void Detach()
         {

@@ -120,11 +120,7 @@ namespace UnityEngine
             map[src.transform] = copy.transform;
             foreach (Component c in src.components)
                 if (!(c is Transform)) map[c] = copy.Add(c.GetType());
-            if (parent != null)
-            {
-                copy.isAsset = false;
-                copy.transform.Attach(parent);
-            }
+            if (parent != null) copy.transform.Attach(parent);
             foreach (Transform child in src.transform.children) Copy(child.gameObject, copy.transform, map);
             return copy;
         }
@@ -250,11 +246,7 @@ namespace UnityEngine
             if (nodes.TryGetValue(path, out go)) return go;
             int slash = path.LastIndexOf('/');
             go = new GameObject(path.Substring(slash + 1), true);
-            if (slash >= 0)
-            {
-                go.isAsset = false;
-                go.transform.Attach(Node(path.Substring(0, slash), nodes).transform);
-            }
+            if (slash >= 0) go.transform.Attach(Node(path.Substring(0, slash), nodes).transform);
             return nodes[path] = go;
         }
 
