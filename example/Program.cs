@@ -1,12 +1,14 @@
 // The host's part: does what the Unity player does for the pet module. It starts PetMain, runs
 // frames, and turns each input line "<object path> <message> [argument]" into the SendMessage that
-// an NGUI button would make, then prints the labels of the active panels.
+// an NGUI button would make, then prints the labels of the active panels: right after the click,
+// and again once every coroutine has ended if the screen has changed by then.
 using System;
+using System.Text;
 using UnityEngine;
 
 new GameObject("Main").AddComponent<PetMain>();
 Application.RunFrames(1);
-PrintScreen();
+Console.Write(Screen());
 string line;
 while ((line = Console.ReadLine()) != null)
 {
@@ -27,8 +29,11 @@ while ((line = Console.ReadLine()) != null)
     {
         Debug.LogError(e);
     }
+    string shown = Screen();
+    Console.Write(shown);
     Application.RunFrames(1000, true);
-    PrintScreen();
+    string after = Screen();
+    if (after != shown) Console.Write(after);
 }
 Application.Quit();
 
@@ -41,17 +46,19 @@ static object Argument(string text)
     return text;
 }
 
-static void PrintScreen()
+static string Screen()
 {
+    var screen = new StringBuilder();
     Transform root = UIManager.instance.transform;
     for (int i = 0; i < root.childCount; i++)
-        if (root.GetChild(i).gameObject.activeInHierarchy) PrintLabels(root.GetChild(i), root.GetChild(i).name);
+        if (root.GetChild(i).gameObject.activeInHierarchy) AddLabels(screen, root.GetChild(i), root.GetChild(i).name);
+    return screen.ToString();
 }
 
-static void PrintLabels(Transform t, string path)
+static void AddLabels(StringBuilder screen, Transform t, string path)
 {
     UILabel label = t.GetComponent<UILabel>();
-    if (label != null) Console.WriteLine("  " + path + ": " + label.text.Replace("\n", " | "));
+    if (label != null) screen.AppendLine("  " + path + ": " + label.text.Replace("\n", " | "));
     for (int i = 0; i < t.childCount; i++)
-        if (t.GetChild(i).gameObject.activeInHierarchy) PrintLabels(t.GetChild(i), path + "/" + t.GetChild(i).name);
+        if (t.GetChild(i).gameObject.activeInHierarchy) AddLabels(screen, t.GetChild(i), path + "/" + t.GetChild(i).name);
 }

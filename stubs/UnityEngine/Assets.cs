@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Resources, asset bundles fetched by WWW, PlayerPrefs and the
-// player itself (shared/DESIGN.md).
+// player itself.
 using System;
 using System.Collections.Generic;
 using System.IO;

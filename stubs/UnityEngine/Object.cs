@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: objects, components and the scene hierarchy, with the lifecycle
-// that shared/DESIGN.md describes. Nothing is drawn.
+// that Unity has. Nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the scene, the frame loop, coroutines and the prefab text builder
-// (shared/DESIGN.md).
+// (README.md, Prefab text).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -202,7 +202,7 @@ namespace UnityEngine
             return types[name] = t;
         }
 
-        /// <summary>Builds the asset whose root is rootName from prefab text (shared/DESIGN.md); null
+        /// <summary>Builds the asset whose root is rootName from prefab text (README.md); null
         /// when the text holds none.</summary>
         internal static GameObject BuildPrefab(string text, string rootName)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: values, logging, time, randomness and the components with no
-// renderer behind them (shared/DESIGN.md).
+// renderer behind them.
 using System;
 using System.Collections.Generic;
 
