@@ -63,6 +63,7 @@ public class PetModelCtrl : MonoBehaviour
         else
         {
             curScale = 1f - (4 - petAttr.m_EvoLevel) * 0.15f;
+            mTrans.localScale = Vector3.one * curScale;
         }
     }
    public void UpdatePetModelNext(bool quick)
@@ -86,13 +87,14 @@ public class PetModelCtrl : MonoBehaviour
         }
         if (!quick)
         {
-            // The base here is 2, not 4. Level 1 gives 1 - (2 - 1) * 0.15 = 0.85.
-            destScale = 1f - (2 - petAttr.m_EvoLevel) * 0.15f;
+            // One level ahead, so the base is 3: level 1 gives 1 - (3 - 1) * 0.15 = 0.7.
+            destScale = 1f - (3 - petAttr.m_EvoLevel) * 0.15f;
             update = true;
         }
         else
         {
-            curScale = 1f - (2 - petAttr.m_EvoLevel) * 0.15f;
+            curScale = 1f - (3 - petAttr.m_EvoLevel) * 0.15f;
+            mTrans.localScale = Vector3.one * curScale;
         }
     }
     /// <summary>
@@ -119,6 +121,7 @@ public class PetModelCtrl : MonoBehaviour
         else
         {
             curScale = 1f - (4 - level) * 0.15f;
+            mTrans.localScale = Vector3.one * curScale;
         }
     }
     void Update()
@@ -135,7 +138,7 @@ public class PetModelCtrl : MonoBehaviour
                     curScale = destScale;
                     update = false;
                 }
-                mTrans.localScale = Vector3.one;
+                mTrans.localScale = Vector3.one * curScale;
             }
         }
     }
@@ -148,7 +151,7 @@ public class PetModelCtrl : MonoBehaviour
         // Expects the first child to hold "pet/level1" through "pet/level" + MaxPetLevel. If any
         // of these is missing, Find returns null and .gameObject throws.
         Transform modelTrans = transform.GetChild(0); 
-        if(LevelModels == null)
+        if(LevelModels == null || LevelModels.Length < MaxPetLevel)
         LevelModels = new GameObject[MaxPetLevel];
         for (int i = 0; i < MaxPetLevel; ++i)
         {

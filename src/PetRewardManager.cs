@@ -156,8 +156,8 @@ public class PetRewardManager : MonoBehaviour
     /// </summary>
     public bool OpenEgg(int petId, OpenEggCallback callBack)
     {
-        // The callback is kept in a field, so a second call before a load finishes replaces the
-        // first caller's callback.
+        // The callback is kept in a field that LoadPet reads at its start, so each load calls back
+        // its own caller.
         m_OpenEggCb = callBack;
 
         PetModelManager modelMgr = PetModelManager.SharedPetModelManager();
@@ -180,12 +180,13 @@ public class PetRewardManager : MonoBehaviour
 
     private IEnumerator LoadPet(int petId)
     {
+        OpenEggCallback callBack = m_OpenEggCb;
         // Waits for the asset coroutine to finish so the callback runs only after the model
         // exists.
         yield return PetModelManager.SharedPetModelManager().StartCoroutine("LoadPetAsset", petId);
 
-        if (m_OpenEggCb != null)
-            m_OpenEggCb();
+        if (callBack != null)
+            callBack();
     }
 
     /// <summary>

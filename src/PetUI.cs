@@ -335,6 +335,8 @@ public class PetUI : MonoBehaviour
     /// </summary>
     IEnumerator OpenEgg(Transform egg)
     {
+        // Taken at the start, so a click on another pet during the waits leaves this hatch alone.
+        int petId = this.petId;
         // The loading panel shown by ClickPet while the asset loaded is closed once the animation
         // starts.
         UIManager.instance.HidePanel(LoadingPetAssetUI.Name, false);
@@ -391,8 +393,8 @@ public class PetUI : MonoBehaviour
         ShowOpenPet(PetRewardManager.SharedPetRewardManager().GetMostRecentRewardItem());
 
         showArrow(petId);
-        // The check uses the petId field, which was set by the click that started this hatch.
-        checkPetStatus();
+        // The check uses the id taken from the click that started this hatch.
+        checkPetStatus(petId);
         yield return 1;
     }
 

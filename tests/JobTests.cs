@@ -53,6 +53,14 @@ public class JobTests
         Assert.NotNull(Node(PetUI.Name, "pets/Pet2/Pet_UI_2(Clone)"));
         Assert.Null(Node(PetUI.Name, "pets/Pet2/PetEgg"));
         Assert.Equal("获得 小海龟", Label(GetPetTipUI.Name, "label"));
+
+        // A click on another slot while the egg opens leaves the hatched pet in its own slot.
+        Start();
+        Models.InitAllPetPrefabs(null);
+        Run();
+        Panel(PetUI.Name).SendMessage("ClickPet", Node(PetUI.Name, "pets/Pet2/OpenEgg").gameObject);
+        ClickSlot(0, "shadow");
+        Assert.NotNull(Node(PetUI.Name, "pets/Pet2/Pet_UI_2(Clone)"));
     }
 
     [Fact]
@@ -168,9 +176,17 @@ public class JobTests
         CheckHatchedPet();
         PetModelCtrl model = Panel(CheckPetUI.Name).GetComponent<CheckPetUI>().petModelCtrl;
         Assert.True(model.LevelModels[0].active);
+        Assert.Equal(0.55f, model.transform.localScale.x, 3);
+        Pets.PetLevelUpTo(1, 5);
+        Pets.PetEvolve(1, EvoMode.Advanced);
+        Send(CheckPetUI.Name, "OnFeed");
+        Run();
+        Assert.True(model.LevelModels[1].active);
+        Assert.Equal(0.7f, model.transform.localScale.x, 3);
         Pets.PetEvolveToMax(1);
         model.UpdatePetModel();
         Assert.Equal(new[] { false, false, false, false, true }, Array.ConvertAll(model.LevelModels, m => m.active));
+        Assert.Equal(1.15f, model.transform.localScale.x, 3);
     }
 
     [Fact]
@@ -181,6 +197,11 @@ public class JobTests
         GameObject pet = Models.GetPetModel(1, ModelType.GAME);
         Assert.Equal("Pet_Game_2(Clone)", pet.name);
         Assert.True(pet.GetComponent<PetModelCtrl>().LevelModels[0].active);
+        PetModelCtrl unsized = new GameObject("Pet").AddComponent<PetModelCtrl>();
+        unsized.petID = 1;
+        (UnityEngine.Object.Instantiate(Models.m_PetGameModels[1]) as GameObject).transform.parent = unsized.transform;
+        unsized.AutoFit();
+        Assert.True(unsized.LevelModels[0].active);
         Assert.Equal("Pet_Game_2(Clone)", Models.GetPetModelInLevel(1, ModelType.GAME).name);
         Assert.Equal("PetEgg", Models.GetPetModel(2, ModelType.GAME).name);
         Assert.NotNull(Models.GetPetModel(2).GetComponent<Animation>());
