@@ -19,7 +19,7 @@ public class BuyPetNetUI : MonoBehaviour {
 	/// purchase is retried after payment.
 	/// </summary>
 	public void OnBuy(){
-		LogSender.SaveIntentPayInfo (PayReason.USE_ITEM, 70, 1, -1, PayPos.USE_ITEM, "");
+		LogSender.SaveIntentPayInfo (PayReason.USE_ITEM, (int)ItemID.PetNet, 1, -1, PayPos.USE_ITEM, "");
 		bool userNet = PetManager.SharedPetManager().UseItem(ItemID.Diamond, 20);
 		if (userNet) {
 			UIManager.instance.GetPanel(PetUI.Name).SendMessage("UpdateNetNum");

@@ -355,7 +355,7 @@ public class CheckPetUI : MonoBehaviour {
 			UIManager.instance
 				.GetPanel(BuyPetFoodUI.Name)
 					.SendMessage ("Init", 
-				              		PetManager.SharedPetManager().GetPetFoodPack(petAttribute.m_Config.m_PetId, petItem.Level).mFood.m_ItemId - 71);
+				              		PetManager.SharedPetManager().GetPetFoodPack(petAttribute.m_Config.m_PetId, petItem.Level).mFood.m_ItemId - (int)PetItemID.Fish1);
 		}else if(FeedResult.EvoLimited == result){
 			Debug.Log("cannot level up due to evo level limit");
 			EvolveTipUI.Show(EvoleType.Evolue_Normal, 1, petAttribute.m_Config.m_PetId, MaskWndDepth.Depth1000);
@@ -386,7 +386,7 @@ public class CheckPetUI : MonoBehaviour {
 		UIManager.instance.ShowPanel(BuyPetFoodUI.Name,MaskWndDepth.Depth3000);
 		UIManager.instance
 			.GetPanel(BuyPetFoodUI.Name)
-				.SendMessage ("Init", petFood.m_ItemId - 71);
+				.SendMessage ("Init", petFood.m_ItemId - (int)PetItemID.Fish1);
 	}
 
 	public void ShowPetFood2()
@@ -394,7 +394,7 @@ public class CheckPetUI : MonoBehaviour {
 		UIManager.instance.ShowPanel(BuyPetFoodUI.Name,MaskWndDepth.Depth3000);
 		UIManager.instance
 			.GetPanel(BuyPetFoodUI.Name)
-			.SendMessage ("Init", petFood2.m_ItemId - 71);
+			.SendMessage ("Init", petFood2.m_ItemId - (int)PetItemID.Fish1);
 	}
 	
 	/// <summary>

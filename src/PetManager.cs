@@ -119,9 +119,9 @@ public class PetManager : MonoBehaviour
     {
         // Pet ids and pet item ids share one int: values of 31 and up are item ids and are shifted
         // back, so item 35 selects pet 4.
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
         m_SelectedPetId = petId;
     }
@@ -141,11 +141,11 @@ public class PetManager : MonoBehaviour
      */
     public int GetPetItemId(int petID)
     {
-        if (petID >= 31)
+        if (petID >= (int)PetItemID.Pet1)
         {
             return petID;
         }
-        return petID + 31;
+        return petID + (int)PetItemID.Pet1;
     }
 
     public Item GetPetItem(PetAttribute petAttr)
@@ -165,9 +165,9 @@ public class PetManager : MonoBehaviour
     public int TryConvertToPetId(int itemId)
     {
         // Only items 31 to 48 count as pets, so pet ids run 0 to 17; any other id gives -1.
-        if (itemId >= 31 && itemId < 49)
+        if (itemId >= (int)PetItemID.Pet1 && itemId < (int)PetItemID.PetMax)
         {
-            return itemId - 31;
+            return itemId - (int)PetItemID.Pet1;
         }
         else { return -1; }
     }
@@ -179,11 +179,11 @@ public class PetManager : MonoBehaviour
 
     public PetAttribute GetPetAttribute(int id)
     {
-        if (id >= 31)
+        if (id >= (int)PetItemID.Pet1)
         {
             // item id equals pet id + 31
 
-            id -= 31;
+            id -= (int)PetItemID.Pet1;
         }
 
         foreach (PetAttribute petAttr in m_PetAttributeArr)
@@ -205,9 +205,9 @@ public class PetManager : MonoBehaviour
 
     public PetConfig GetPetConfig(int petId)
     {
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
         foreach (PetConfig petConfig in m_PetConfigs.m_PetConfigArr)
@@ -221,9 +221,9 @@ public class PetManager : MonoBehaviour
 
     public PetBuff GetPetBuff(int petId)
     {
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
         
         foreach (PetBuff petBuff in m_PetConfigs.m_PetBuffArr)
@@ -239,9 +239,9 @@ public class PetManager : MonoBehaviour
 
     public PetSkill GetPetSkill(int petId)
     {
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
         foreach (PetSkill petSkill in m_PetConfigs.m_PetSkillArr)
@@ -320,9 +320,9 @@ public class PetManager : MonoBehaviour
 
     public FeedResult FeedPet(int petId)
     {
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
         Item pet = PetManager.SharedPetManager().GetPetItem(petId);
@@ -400,9 +400,9 @@ public class PetManager : MonoBehaviour
 
     public int PetLevelUpTo(int petId, int level)
     {
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
         Item pet = PetManager.SharedPetManager().GetPetItem(petId);
@@ -429,9 +429,9 @@ public class PetManager : MonoBehaviour
 
     public PetEvolutionData GetNextPetEvoData(int petId, int curEvoLevel)
     {
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
         PetConfig cfg = GetPetConfig(petId);
@@ -456,9 +456,9 @@ public class PetManager : MonoBehaviour
          */
     public bool IsPetEvolvable(int petId)
     {
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
         Item pet = PetManager.SharedPetManager().GetPetItem(petId);
@@ -481,9 +481,9 @@ public class PetManager : MonoBehaviour
     public EvoResult PetEvolve(int petId, EvoMode mode)
     {
 
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
             if (!IsPetEvolvable(petId))
@@ -534,9 +534,9 @@ public class PetManager : MonoBehaviour
     public EvoResult PetEvolveToMax(int petId)
     {
         
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
         Item pet = PetManager.SharedPetManager().GetPetItem(petId);
@@ -558,9 +558,9 @@ public class PetManager : MonoBehaviour
 
     public string GetPetEvoDescription(int petId, int evoLevel)
     {
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
 
         String[] desc = GetPetConfig(petId).m_DescriptionOnEvo.Split('$');

@@ -149,18 +149,18 @@ public class PetModelManager : MonoBehaviour
     {
         // Ids 31 and above share files with the first 31 pets. For example, 31 maps to
         // pet1.unity3d and 45 maps to pet15.unity3d.
-        if (petId >= 31)
+        if (petId >= (int)PetItemID.Pet1)
         {
-            petId -= 31;
+            petId -= (int)PetItemID.Pet1;
         }
         return "pet" + (petId + 1) + ".unity3d";
     }
 
     public GameObject GetPetEggModel(int id)
     {
-        if (id >= 31)
+        if (id >= (int)PetItemID.Pet1)
         {
-            id -= 31;
+            id -= (int)PetItemID.Pet1;
         }
         if (m_EggPrefab == null)
         {
@@ -179,9 +179,9 @@ public class PetModelManager : MonoBehaviour
     //Pet一转初始化的时候使用
     public GameObject GetPetShadowModel(int id)
     {
-        if (id >= 31)
+        if (id >= (int)PetItemID.Pet1)
         {
-            id -= 31;
+            id -= (int)PetItemID.Pet1;
         }
         // The result of the load is not null-checked. "PetEgg" + (id + 1) must exist in Resources,
         // or Instantiate fails.
@@ -196,9 +196,9 @@ public class PetModelManager : MonoBehaviour
     //Pet二转初始化的时候使用
     public GameObject GetUIPetShadow(int id)
     {
-        if (id >= 31)
+        if (id >= (int)PetItemID.Pet1)
         {
-            id -= 31;
+            id -= (int)PetItemID.Pet1;
         }
         // The same applies here: "Pet_UI_Egg_" + (id + 1) must exist in Resources.
         GameObject prefab = Resources.Load(PREFAB_PATH + "Pet_UI_Egg_" + (id + 1), typeof(GameObject)) as GameObject;
@@ -210,9 +210,9 @@ public class PetModelManager : MonoBehaviour
     }
     public GameObject GetSuperPetEggModel(int id)
     {
-        if (id >= 31)
+        if (id >= (int)PetItemID.Pet1)
         {
-            id -= 31;
+            id -= (int)PetItemID.Pet1;
         }
         if (m_SuperEggPrefab == null)
         {
@@ -229,9 +229,9 @@ public class PetModelManager : MonoBehaviour
     }
     public GameObject GetPetEggShadowModel(int id)
     {
-        if (id >= 31)
+        if (id >= (int)PetItemID.Pet1)
         {
-            id -= 31;
+            id -= (int)PetItemID.Pet1;
         }
         if (m_EggShadowPrefab == null)
         {
@@ -266,9 +266,9 @@ public class PetModelManager : MonoBehaviour
     /// <param name="type">Model type.</param>
     public GameObject GetPetModel(int id, ModelType type = ModelType.UI)
     {
-        if (id >= 31)
+        if (id >= (int)PetItemID.Pet1)
         {// 前31个是预设宠物
-            id -= 31;
+            id -= (int)PetItemID.Pet1;
 
         }
         PetAttribute attr = PetManager.SharedPetManager().GetPetAttribute(id);//获取宠物属性
@@ -338,9 +338,9 @@ public class PetModelManager : MonoBehaviour
     // 为Level界面获取宠物模型
     public GameObject GetPetModelInLevel(int id, ModelType type = ModelType.UI)
     {
-        if (id >= 31)
+        if (id >= (int)PetItemID.Pet1)
         {// 前31个是预设宠物
-            id -= 31;
+            id -= (int)PetItemID.Pet1;
             
         }
         // This checks the game model slot, while GetPetModel checks the UI model slot.
@@ -359,9 +359,9 @@ public class PetModelManager : MonoBehaviour
     /// <param name="petID">宠物ID</param>
     IEnumerator LoadPetAsset(int petID)
     {
-        if (petID >= 31)
+        if (petID >= (int)PetItemID.Pet1)
         {
-            petID -= 31;
+            petID -= (int)PetItemID.Pet1;
         }
         string fileName = GetPetAssetBundleFileName(petID);
         // Records which coroutine is running so that CancelDownLoadPetAsset stops the right one.
