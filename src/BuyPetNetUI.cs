@@ -20,8 +20,8 @@ public class BuyPetNetUI : MonoBehaviour {
 	/// </summary>
 	public void OnBuy(){
 		LogSender.SaveIntentPayInfo (PayReason.USE_ITEM, (int)ItemID.PetNet, 1, -1, PayPos.USE_ITEM, "");
-		bool userNet = PetManager.SharedPetManager().UseItem(ItemID.Diamond, 20);
-		if (userNet) {
+		bool isPaid = PetManager.SharedPetManager().UseItem(ItemID.Diamond, 20);
+		if (isPaid) {
 			UIManager.instance.GetPanel(PetUI.Name).SendMessage("UpdateNetNum");
 			UIManager.instance.GetPanel(PetUI.Name).SendMessage("SaveHavePayNetForPet",PetManager.SharedPetManager().GetSelectedPetId());
 			// OpenEgg returns false when the egg asset is not present yet. The loading panel then

@@ -87,7 +87,7 @@ public class PetManager : MonoBehaviour
 
         // The lists must load before the model and reward managers start, since those may look up
         // pets; the config list also builds the attribute array.
-        loadPetFootList();
+        LoadPetFoodList();
         LoadPetBuffList();
         LoadPetSkillList();
         LoadPetConfigList();
@@ -616,7 +616,7 @@ public class PetManager : MonoBehaviour
         return m_PetAttributeArr.Length;
     }
 
-    private void loadPetFootList()
+    private void LoadPetFoodList()
     {
 
         List<PetFood> petFoodList = new List<PetFood>();

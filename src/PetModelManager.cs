@@ -67,11 +67,11 @@ public class PetModelManager : MonoBehaviour
         // already filled skips it, and all four arrays are then left as they are.
         if (m_PetModels != null && m_PetModels.Length == 0)
         {
-            int PETCOUNT = PetManager.SharedPetManager().m_PetConfigs.m_TotalPetCount;
-            m_PetPrefabs = new GameObject[PETCOUNT];
-            m_PetModels = new GameObject[PETCOUNT];
-            gamePetPrefabs = new GameObject[PETCOUNT];
-            m_PetGameModels = new GameObject[PETCOUNT];
+            int petCount = PetManager.SharedPetManager().m_PetConfigs.m_TotalPetCount;
+            m_PetPrefabs = new GameObject[petCount];
+            m_PetModels = new GameObject[petCount];
+            gamePetPrefabs = new GameObject[petCount];
+            m_PetGameModels = new GameObject[petCount];
 
             if (!isLoadLocal)//网络版
             {
@@ -120,7 +120,7 @@ public class PetModelManager : MonoBehaviour
                 m_PetAssetFromWWW = WWW.LoadFromCacheOrDownload(m_ServerURL + GetPetAssetBundleFileName(i), attr.m_Config.m_Version);
                 yield return m_PetAssetFromWWW;
                 Debug.Log(m_PetAssetFromWWW);
-                LoadModelFormWWW(i);
+                LoadModelFromWWW(i);
             }
         }
     }
@@ -128,7 +128,7 @@ public class PetModelManager : MonoBehaviour
     /// 启动加载队列中的Pet模型
     /// </summary>
     /// <param name="petid"></param>
-    public void LoadModelFormWWW(int petid)
+    public void LoadModelFromWWW(int petid)
     {
         // If the download fails, the model slots stay null, so callers fall back to egg
         // placeholders.
@@ -368,7 +368,7 @@ public class PetModelManager : MonoBehaviour
         coroutineId = 1;
         m_PetAssetFromWWW = WWW.LoadFromCacheOrDownload(m_ServerURL + fileName, PetManager.SharedPetManager().GetPetAttribute(petID).m_Config.m_Version);
         yield return m_PetAssetFromWWW;
-        LoadModelFormWWW(petID);
+        LoadModelFromWWW(petID);
     }
     public void InitAllPetPrefabs(LoadModelCallBack callBack)
     {
@@ -400,7 +400,7 @@ public class PetModelManager : MonoBehaviour
             m_PetAssetFromWWW = WWW.LoadFromCacheOrDownload(m_ServerURL + GetPetAssetBundleFileName(i), attr.m_Config.m_Version);
             yield return m_PetAssetFromWWW;
             loadIndex += 1;
-            LoadModelFormWWW(i);
+            LoadModelFromWWW(i);
         }
         // The callback runs only when the loop finishes. If the loop is stopped through
         // CancelDownLoadPetAsset, the callback never runs.

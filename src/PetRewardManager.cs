@@ -43,8 +43,8 @@ public class PetRewardManager : MonoBehaviour
 
     void InitOpenEggConfig()
     {
-        OpenEggConfig o = new OpenEggConfig();
-        FileUtil.loadConfig <OpenEggConfig> ("openEggConfig", ref o);
+        OpenEggConfig config = new OpenEggConfig();
+        FileUtil.loadConfig <OpenEggConfig> ("openEggConfig", ref config);
         // Replaces the OpenEggData created in Initialize, so anything set on the earlier object is
         // lost.
         m_OpenEggData = new OpenEggData();
@@ -53,9 +53,9 @@ public class PetRewardManager : MonoBehaviour
         m_OpenEggData.mPet = new OpenEggInfo();
         // The normal-egg config fills mRole and the super-egg config fills mPet; the field names
         // do not match the config names, so keep this mapping when editing.
-        ParseOpenEggInfo(o.normalEggPrice, o.normalEggItems, ref m_OpenEggData.mRole);
-        ParseOpenEggInfo(o.superEggPrice, o.superEggItems, ref m_OpenEggData.mPet);
-        ParseOpenEggInfo(o.evolveEggPrice, o.evolveEggItems, ref m_OpenEggData.mEvolveInfo);
+        ParseOpenEggInfo(config.normalEggPrice, config.normalEggItems, ref m_OpenEggData.mRole);
+        ParseOpenEggInfo(config.superEggPrice, config.superEggItems, ref m_OpenEggData.mPet);
+        ParseOpenEggInfo(config.evolveEggPrice, config.evolveEggItems, ref m_OpenEggData.mEvolveInfo);
     }
 
     /// <summary>

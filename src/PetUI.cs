@@ -52,7 +52,7 @@ public class PetUI : MonoBehaviour
         // Models are rebuilt from scratch on every enable so they reflect the current pet items.
         petMgr = PetManager.SharedPetManager();
         //宠物数量
-        int l = petMgr.m_PetConfigs.m_TotalPetCount;
+        int petCount = petMgr.m_PetConfigs.m_TotalPetCount;
         //初始化每一个宠物模型;
         if (petModels != null)
         {
@@ -62,8 +62,8 @@ public class PetUI : MonoBehaviour
             }
         }
         petModels = null;
-        petModels = new GameObject[l];
-        for (int i = 0; i < l; i++)
+        petModels = new GameObject[petCount];
+        for (int i = 0; i < petCount; i++)
         {
             InitPetModel(i);
         }
@@ -178,8 +178,8 @@ public class PetUI : MonoBehaviour
     {
         Debug.Log("PetUI  --> OnPetAgeChange");
 
-        PetAgeChangeEvent ee = (PetAgeChangeEvent)evt;
-        UpdatePetModel(ee.petID);
+        PetAgeChangeEvent ageEvent = (PetAgeChangeEvent)evt;
+        UpdatePetModel(ageEvent.petID);
     }
 
     /// <summary>
@@ -367,18 +367,18 @@ public class PetUI : MonoBehaviour
         Destroy(particle);
 
         //弹出宠物
-        GameObject m = PetModelManager.SharedPetModelManager().GetUIPetModel(petId);
-        if (m != null)
+        GameObject model = PetModelManager.SharedPetModelManager().GetUIPetModel(petId);
+        if (model != null)
         {
-            m.transform.parent = egg.parent;
-            m.transform.localPosition = Vector3.zero;
-            m.transform.localRotation = Quaternion.identity;
-            m.transform.localScale = Vector3.one;
+            model.transform.parent = egg.parent;
+            model.transform.localPosition = Vector3.zero;
+            model.transform.localRotation = Quaternion.identity;
+            model.transform.localScale = Vector3.one;
             // An existing model in the slot is destroyed so that only one model sits under the
             // slot.
             if (petModels[petId] != null)
                 Destroy(petModels[petId]);
-            petModels[petId] = m;
+            petModels[petId] = model;
             petModels[petId].GetComponent<PetModelCtrl>().UpdatePetModel();
         }
         // The egg object is removed, so a later checkPetStatus finds no "PetEgg" child and plays
@@ -445,15 +445,15 @@ public class PetUI : MonoBehaviour
             if(petModels[petId] != null) 
                 Destroy(petModels[petId]);
             Transform t = pets.FindChild("Pet" + (petId + 1));
-            GameObject m = PetModelManager.SharedPetModelManager().GetUIPetModel(petId);
-            if (t != null && m != null)
+            GameObject model = PetModelManager.SharedPetModelManager().GetUIPetModel(petId);
+            if (t != null && model != null)
             {
-                m.transform.parent = t;
-                m.transform.localPosition = Vector3.zero;
-                m.transform.localRotation = Quaternion.identity;
-                m.transform.localScale = Vector3.one;
+                model.transform.parent = t;
+                model.transform.localPosition = Vector3.zero;
+                model.transform.localRotation = Quaternion.identity;
+                model.transform.localScale = Vector3.one;
             }
-            petModels[petId] = m;
+            petModels[petId] = model;
             // SendMessage with DontRequireReceiver lets models without an UpdatePetModel handler
             // pass without error.
             if (petModels[petId] != null)
