@@ -149,7 +149,7 @@ public class BuyPetFoodUI : MonoBehaviour {
 			}
 		}
 		if (config.priceInMoney > 0) {
-			PaymentManager.instance.StartBuyItem(-1, (int)food.m_ItemId, nums, payByMoney);
+			PaymentManager.instance.StartBuyItem(-1, food.m_ItemId, nums, payByMoney);
 		} else {
 			PaymentManager.instance.StartBuyItem(-1, (int)itemId, config.priceInLess, payBuyItem);
 		}

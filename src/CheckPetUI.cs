@@ -122,7 +122,7 @@ public class CheckPetUI : MonoBehaviour {
 				petExp.text = petAttribute.m_Config.m_ExpByLevel[level - 1] + "/" + petAttribute.m_Config.m_ExpByLevel[level - 1];
 				expSprite.fillAmount = 1;
 			}else{
-				expSprite.fillAmount = (float)petAttribute.m_Exp / (float)petAttribute.m_Config.m_ExpByLevel[level - 1];
+				expSprite.fillAmount = (float)petAttribute.m_Exp / petAttribute.m_Config.m_ExpByLevel[level - 1];
 			}
 
 			petAnims = petModel.GetComponent<PetAnimsCtrl>();
@@ -432,10 +432,10 @@ public class CheckPetUI : MonoBehaviour {
 		if(level > curLevel || exp > curExp){
 			if(!isUpdateExp){
 				showLevel = curLevel;
-				StartCoroutine("UpdateExp", (float)exp/(float)(petAttribute.m_Config.m_ExpByLevel[level - 1]) + level - curLevel);
+				StartCoroutine("UpdateExp", (float)exp/petAttribute.m_Config.m_ExpByLevel[level - 1] + level - curLevel);
 			}else{
 				StopCoroutine("UpdateExp");
-				StartCoroutine("UpdateExp", (float)exp/(float)(petAttribute.m_Config.m_ExpByLevel[level - 1]) + level - showLevel);
+				StartCoroutine("UpdateExp", (float)exp/petAttribute.m_Config.m_ExpByLevel[level - 1] + level - showLevel);
 			}
 		}
 		

@@ -75,7 +75,7 @@ public class PetManager : MonoBehaviour
 
         int curPetLoadType = -1;
         int.TryParse(PlayerUtils.GetString("lyfisloadpet", "-1"), out curPetLoadType);
-        isPetAtlasLoaded = (curPetLoadType == 1 ? true : false);
+        isPetAtlasLoaded = curPetLoadType == 1;
 
         XmlSerializer ser = new XmlSerializer(typeof(PetConfigs));
         TextAsset txa = Resources.Load("data/petConfig", typeof(TextAsset)) as TextAsset;

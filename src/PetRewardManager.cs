@@ -98,13 +98,11 @@ public class PetRewardManager : MonoBehaviour
         FileUtil.loadConfig("petEggRewardPackConfig", ref ps);
         if (ps != null && ps.Count > 0)
         {
-            int l = ps.Count;
-            for (int i = 0; i < l; i++)
+            for (int i = 0; i < ps.Count; i++)
             {
-                EggRewardPack p = ps[i];
                 // Each pack is parsed once at load time, so its content string is read here and
                 // not when a draw happens.
-                p.Parse();
+                ps[i].Parse();
             }
         }
 
@@ -117,11 +115,9 @@ public class PetRewardManager : MonoBehaviour
         FileUtil.loadConfig("evolveEggRewardPackConfig", ref ps);
         if (ps != null && ps.Count > 0)
         {
-            int l = ps.Count;
-            for (int i = 0; i < l; i++)
+            for (int i = 0; i < ps.Count; i++)
             {
-                EggRewardPack p = ps[i];
-                p.Parse();
+                ps[i].Parse();
             }
         }
 
@@ -134,11 +130,9 @@ public class PetRewardManager : MonoBehaviour
         FileUtil.loadConfig("roleEggRewardPackConfig", ref ps);
         if (ps != null && ps.Count > 0)
         {
-            int l = ps.Count;
-            for (int i = 0; i < l; i++)
+            for (int i = 0; i < ps.Count; i++)
             {
-                EggRewardPack p = ps[i];
-                p.Parse();
+                ps[i].Parse();
             }
         }
 

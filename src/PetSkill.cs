@@ -38,9 +38,8 @@ public class PetSkill {
 
     public void Init()
     {
-        string useable = "";
-        useable = PlayerUtils.GetString("skill_useable_" + m_Id, "u_0");
+        string useable = PlayerUtils.GetString("skill_useable_" + m_Id, "u_0");
         // Any stored value other than "u_1", including the default, reads as not usable.
-        IsUsable = useable == "u_1" ? true : false;
+        IsUsable = useable == "u_1";
     }
 }
